@@ -1,22 +1,5 @@
 using UnityEngine;
 
-// 声音的枚举类型
-public enum SoundEffects
-{
-    ClickBalloon,
-    Death_Flat,
-    Death_Obstacle,
-    GetDiamond,
-    Pop_OnFlat,
-    Pop_WaterBall,
-    PopSkyPro,
-    SignSuccess,
-    GetAddSpeed,
-    GetExtrolScore,
-    ShareSuccess,
-    DropWater,
-    ClickBtn,
-}
 
 
 // 管理游戏中的所有声音

@@ -87,3 +87,49 @@ public enum CallBackType
     VedioNoLoaded = 8,                      //视频没有加载到
     None = 9,
 }
+
+// 游戏状态 (GameController.GameState 的取值), 别名对应各处调用的名字
+public enum GameStateCode
+{
+    GameStart = 0,          //开始界面
+    Start = 0,
+    Wait = 0,
+    Run = 1,                //运行中
+    Normal = 1,
+    Death = 2,              //死亡
+    Pause = 4,              //暂停
+}
+
+// 物品类型 (数据管理器的关卡)
+public enum ItemType
+{
+    Skin = 1,
+}
+
+// 皮肤锁定状态
+public enum lockState
+{
+    Lock = 0,
+    AleadyUnlock = 1,
+}
+
+// 皮肤点击后的交互类型
+public enum InteractiveType
+{
+    UnLock = 0,
+    CanBeChange = 1,
+}
+
+// 皮肤解锁方式
+public enum UnLockType
+{
+    DiamondUnLock = 0,
+    VedioUnLock = 1,
+    ShareToFriendUnLock = 2,
+}
+
+// 面板深度
+public enum DepthCode
+{
+    Normal = 3,
+}

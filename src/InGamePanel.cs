@@ -91,7 +91,7 @@ public class InGamePanel : MonoBehaviour
     public void OnClickPauseBtn()
     {
         AudioManager.Instance.playSoundEffect(SoundEffects.ClickBtn);
-        GameController.Instance.GameState = GameState.Pause;
+        GameController.Instance.GameState = (int)GameStateCode.Pause;
         PlayerController.Instance.ControllerGravity(false);
         PlayerController.Instance.ZeroSpeed();
         popPausePanelTrans.gameObject.SetActive(true);
@@ -142,7 +142,7 @@ public class InGamePanel : MonoBehaviour
             GameData.Instance.IsFirstPlayGame = 1;
             PlayerController.Instance.ReviveAddSpeed();
             PlayerController.Instance.ControllerGravity(true);
-            GameController.Instance.GameState = GameState.Normal;
+            GameController.Instance.GameState = (int)GameStateCode.Normal;
         }
         else
         {
@@ -152,7 +152,7 @@ public class InGamePanel : MonoBehaviour
             }
             else
             {
-                GameController.Instance.GameState = GameState.Normal;
+                GameController.Instance.GameState = (int)GameStateCode.Normal;
                 PlayerController.Instance.ReviveAddSpeed();
                 PlayerController.Instance.ControllerGravity(true);
             }

@@ -66,18 +66,18 @@ public class InputManager : MonoBehaviour {
 	}
 	public void HandleTouchOrMouseBegin()
 	{
-		if (gameState == (int)StateType.Run) {
+		if (gameState == (int)GameStateCode.Run) {
 			playInstance.TouchBegin ();
-		} else if (gameState == (int)StateType.Start) {
+		} else if (gameState == (int)GameStateCode.Start) {
 			startEffectController.TouchBegin ();
 		}
 	}
 	public void HandleTouchOrMouseOver()
 	{
 
-		if (gameState == (int)StateType.Run) {
+		if (gameState == (int)GameStateCode.Run) {
 			playInstance.TouchOver ();
-		} else if (gameState == (int)StateType.Start) {
+		} else if (gameState == (int)GameStateCode.Start) {
 			startEffectController.TouchOver ();
 		}
 	}
@@ -86,10 +86,10 @@ public class InputManager : MonoBehaviour {
 	//输入时间
 	public void HandleTouchOrMouseOn(Vector3 offset)
 	{
-		if (gameState == (int)StateType.Run) {
+		if (gameState == (int)GameStateCode.Run) {
 			
 			playInstance.Move (offset);
-		} else if (gameState == (int)StateType.Start) {
+		} else if (gameState == (int)GameStateCode.Start) {
 			startEffectController.CameraRotateController(offset);
 		}
 	}
@@ -208,7 +208,7 @@ public class InputManager : MonoBehaviour {
 	public void HandleGameStateChangeEvent(StateType type)
 	{
 		switch (type) {
-		case StateType.Start://GAMEREADY
+		case StateType.GameState://GAMEREADY
 			gameState=GameController.Instance.GameState;
 			break;
 		default:

@@ -244,10 +244,10 @@ public class OverPanel : MonoBehaviour
 		switch(type)
 		{
 		case GameDataType.None:
-			// The None case gives the initial fill; DiamondAllNum covers later changes.
+			// The None case gives the initial fill; Diamond covers later changes.
 			diamondNumLabel.text=string.Empty+GameData.Instance.DiamondAllNum;
 			break;
-		case GameDataType.DiamondAllNum:
+		case GameDataType.Diamond:
 			diamondNumLabel.text=string.Empty+GameData.Instance.DiamondAllNum;
 			break;
 		}

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum UpdateScoreType { BaseScore, ScoreLine,CollsionScore,PopTimeScore}
 /// <summary>
 /// 角色碰撞检测
 /// </summary>
@@ -835,7 +834,7 @@ public class PlayerCollisionManager : MonoBehaviour
 
     public void HandleGameStateChangeEvent(StateType type)
     {
-        if (type == StateType.Normal)
+        if (type == StateType.GameState)
         {
             // Revive runs only on the edge from the dead state to running, then isRevive keeps
             // base scoring from starting here; WaitRevive starts it later.

@@ -108,7 +108,7 @@ public class RevivePanel : MonoBehaviour
 	void Revive()
 	{
 		currentReviveNum++;
-		GameController.Instance.GameState=GameStateType.Run;
+		GameController.Instance.GameState=(int)GameStateCode.Run;
 		UIManager.Instance.ShowHidePanel("RevivePanel",false,3);
 		UIManager.Instance.ShowHidePanel("InGamePanel",true,3);
 	}

@@ -75,7 +75,7 @@ public class SetPanel : MonoBehaviour
 		UnityEngine.Debug.Log("Setgamestate:"+GameController.Instance.GameState);
 		// The main panel is shown again only when closing from the waiting state; during play,
 		// closing just hides the settings.
-		if(GameController.Instance.GameState==GameStateType.Wait)
+		if(GameController.Instance.GameState==(int)GameStateCode.Wait)
 		{
 			UIManager.Instance.ShowHidePanel("GameMainPanel",true,3);
 		}

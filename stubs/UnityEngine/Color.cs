@@ -1,0 +1,67 @@
+// Stand-in for UnityEngine.Color: the members the game's scripts call, doing what Unity does with them.
+using System.Globalization;
+
+namespace UnityEngine
+{
+    public struct Color
+    {
+        public float r;
+        public float g;
+        public float b;
+        public float a;
+
+        public Color(float r, float g, float b, float a)
+        {
+            this.r = r;
+            this.g = g;
+            this.b = b;
+            this.a = a;
+        }
+
+        public Color(float r, float g, float b)
+        {
+            this.r = r;
+            this.g = g;
+            this.b = b;
+            this.a = 1f;
+        }
+
+        public static Color black
+        {
+            get { return new Color(0f, 0f, 0f, 1f); }
+        }
+
+        public static Color white
+        {
+            get { return new Color(1f, 1f, 1f, 1f); }
+        }
+
+        public static Color red
+        {
+            get { return new Color(1f, 0f, 0f, 1f); }
+        }
+
+        public static Color green
+        {
+            get { return new Color(0f, 1f, 0f, 1f); }
+        }
+
+        public static Color blue
+        {
+            get { return new Color(0f, 0f, 1f, 1f); }
+        }
+
+        public static Color clear
+        {
+            get { return new Color(0f, 0f, 0f, 0f); }
+        }
+
+        public override string ToString()
+        {
+            return "RGBA(" + r.ToString("F3", CultureInfo.InvariantCulture) + ", "
+                + g.ToString("F3", CultureInfo.InvariantCulture) + ", "
+                + b.ToString("F3", CultureInfo.InvariantCulture) + ", "
+                + a.ToString("F3", CultureInfo.InvariantCulture) + ")";
+        }
+    }
+}
