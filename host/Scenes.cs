@@ -141,6 +141,7 @@ public static class Scenes
         {
             p.popPausePanelTrans = Obj("popPausePanel", t, false).transform;
             p.dragToGameBtn = Child<UIButton>(t, "dragToGameBtn", false);
+            p.dragToGameBtn.gameObject.AddComponent<UISprite>().spriteName = "dragToGameBtn";
             p.tweenScale_ExtraScore = Child<TweenScale>(t, "extraScore", false);
             p.extraScoreLabel = Child<UILabel>(p.tweenScale_ExtraScore.transform, "extraScoreLabel");
             p.extra_CollsionLabel = Child<UILabel>(t, "extra_CollsionLabel", false);
