@@ -61,14 +61,7 @@ public static class Game
                 {
                     values[i] = Convert.ChangeType(args[i], ps[i].ParameterType, Invariant);
                 }
-                try
-                {
-                    m.Invoke(c, values);
-                }
-                catch (TargetInvocationException e)
-                {
-                    System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-                }
+                InFrame(() => m.Invoke(c, values));
                 return "clicked " + objectName + "." + method;
             }
         }
@@ -84,7 +77,7 @@ public static class Game
         }
         if (listener.onClick != null)
         {
-            listener.onClick(listener.gameObject);
+            InFrame(() => listener.onClick(listener.gameObject));
         }
         return "tapped " + objectName;
     }
@@ -96,15 +89,35 @@ public static class Game
         {
             return objectName + " is not on screen";
         }
-        if (listener.onDrag != null)
+        InFrame(() =>
         {
-            listener.onDrag(listener.gameObject, new Vector2(dx, dy));
-        }
-        if (listener.onDragEnd != null)
-        {
-            listener.onDragEnd(listener.gameObject);
-        }
+            if (listener.onDrag != null)
+            {
+                listener.onDrag(listener.gameObject, new Vector2(dx, dy));
+            }
+            if (listener.onDragEnd != null)
+            {
+                listener.onDragEnd(listener.gameObject);
+            }
+        });
         return "dragged " + objectName;
+    }
+
+    // A player's input is handled within a frame, as NGUI handles it during Update.
+    static void InFrame(Action input)
+    {
+        Engine.Post(() =>
+        {
+            try
+            {
+                input();
+            }
+            catch (TargetInvocationException e)
+            {
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+            }
+        });
+        Engine.Frame();
     }
 
     // An object on screen by its name, or NAME:N for the n-th of that name.

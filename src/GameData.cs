@@ -58,9 +58,7 @@ public class GameData : MonoBehaviour
     void Awake()
     {
         instance = this;
-        // GameBridge wakes with the first scene; without it the texts fall back to English.
-        string language = GameBridge.Instance != null ? GameBridge.Instance.GetLanguage() : "en";
-        textArray = LanguageData.GetTextData(language);
+        textArray = LanguageData.GetTextData(GameBridge.Instance.GetLanguage());
     }
     #endregion
 

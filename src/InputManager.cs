@@ -24,7 +24,7 @@ public class InputManager : MonoBehaviour {
 
 
 	/// <summary>
-	/// Updated only when the Start state is announced, so it keeps the last such value until then.
+	/// Updated each time the game state is announced.
 	/// </summary>
 	int gameState;
 

@@ -12,7 +12,7 @@ public class SkinDataManager
     #region 构造函数
     public SkinDataManager()
     {
-
+        LoadLevelData("SkinData", "SkinDatas", "SkinData", m_SkinDataDic);
     }
     #endregion
     /// <summary>
