@@ -209,8 +209,7 @@ public class RankPanel : MonoBehaviour
 			}
 			else
 			{
-				// For indices other than 0 this passes the zero-based index as the rank.
-				myItem.Init(currentIndex,rankDataList[currentIndex].PlayerName,rankDataList[currentIndex].Score);
+				myItem.Init(currentIndex+1,rankDataList[currentIndex].PlayerName,rankDataList[currentIndex].Score);
 			}
 		}
 		else

@@ -213,7 +213,8 @@ public class SkinTests
 
         Transform pivot = StartEffectController.Instance.rotateTrans;
         Assert.StartsWith("dragged", Game.Drag("returnBtn", 3000, 0));
-        Assert.Equal(45f, pivot.eulerAngles.y, 1);
+        // Clamped at 45, then the drag end turns it back over 0.4 s (one frame of it has run).
+        Assert.InRange(pivot.eulerAngles.y, 41f, 45f);
         Game.Wait(0.5f);
         Assert.Equal(0f, pivot.eulerAngles.y, 1);
     }
