@@ -36,32 +36,5 @@ namespace UnityEngine
             get { return new Color(1f, 1f, 1f, 1f); }
         }
 
-        public static Color red
-        {
-            get { return new Color(1f, 0f, 0f, 1f); }
-        }
-
-        public static Color green
-        {
-            get { return new Color(0f, 1f, 0f, 1f); }
-        }
-
-        public static Color blue
-        {
-            get { return new Color(0f, 0f, 1f, 1f); }
-        }
-
-        public static Color clear
-        {
-            get { return new Color(0f, 0f, 0f, 0f); }
-        }
-
-        public override string ToString()
-        {
-            return "RGBA(" + r.ToString("F3", CultureInfo.InvariantCulture) + ", "
-                + g.ToString("F3", CultureInfo.InvariantCulture) + ", "
-                + b.ToString("F3", CultureInfo.InvariantCulture) + ", "
-                + a.ToString("F3", CultureInfo.InvariantCulture) + ")";
-        }
     }
 }

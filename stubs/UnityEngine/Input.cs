@@ -8,7 +8,6 @@ namespace UnityEngine
         Moved,
         Stationary,
         Ended,
-        Canceled,
     }
 
     public struct Touch

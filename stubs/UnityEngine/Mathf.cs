@@ -17,19 +17,9 @@ namespace UnityEngine
             return Math.Abs(value);
         }
 
-        public static float Sin(float f)
-        {
-            return (float)Math.Sin(f);
-        }
-
         public static float Cos(float f)
         {
             return (float)Math.Cos(f);
-        }
-
-        public static float Sqrt(float f)
-        {
-            return (float)Math.Sqrt(f);
         }
 
         public static float Pow(float f, float p)
@@ -37,40 +27,7 @@ namespace UnityEngine
             return (float)Math.Pow(f, p);
         }
 
-        public static float Min(float a, float b)
-        {
-            return a < b ? a : b;
-        }
-
-        public static int Min(int a, int b)
-        {
-            return a < b ? a : b;
-        }
-
-        public static float Max(float a, float b)
-        {
-            return a > b ? a : b;
-        }
-
-        public static int Max(int a, int b)
-        {
-            return a > b ? a : b;
-        }
-
         public static float Clamp(float value, float min, float max)
-        {
-            if (value < min)
-            {
-                value = min;
-            }
-            else if (value > max)
-            {
-                value = max;
-            }
-            return value;
-        }
-
-        public static int Clamp(int value, int min, int max)
         {
             if (value < min)
             {
@@ -121,9 +78,5 @@ namespace UnityEngine
             return a + DeltaAngle(a, b) * Clamp01(t);
         }
 
-        public static bool Approximately(float a, float b)
-        {
-            return Math.Abs(b - a) < Max(1e-6f * Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8f);
-        }
     }
 }

@@ -105,14 +105,6 @@ namespace UnityEngine
                 }
                 return new Vector3(Wrap360(ex * RadToDeg), Wrap360(ey * RadToDeg), Wrap360(ez * RadToDeg));
             }
-            set
-            {
-                Quaternion q = Euler(value);
-                x = q.x;
-                y = q.y;
-                z = q.z;
-                w = q.w;
-            }
         }
 
         private static float Wrap360(double angle)
@@ -173,37 +165,5 @@ namespace UnityEngine
             return new Quaternion((float)(axis.x * s), (float)(axis.y * s), (float)(axis.z * s), (float)Math.Cos(half));
         }
 
-        public static bool operator ==(Quaternion a, Quaternion b)
-        {
-            return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w > 0.999999f;
-        }
-
-        public static bool operator !=(Quaternion a, Quaternion b)
-        {
-            return !(a == b);
-        }
-
-        public override bool Equals(object other)
-        {
-            if (!(other is Quaternion))
-            {
-                return false;
-            }
-            Quaternion q = (Quaternion)other;
-            return x.Equals(q.x) && y.Equals(q.y) && z.Equals(q.z) && w.Equals(q.w);
-        }
-
-        public override int GetHashCode()
-        {
-            return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1);
-        }
-
-        public override string ToString()
-        {
-            return "(" + x.ToString("F5", CultureInfo.InvariantCulture) + ", "
-                + y.ToString("F5", CultureInfo.InvariantCulture) + ", "
-                + z.ToString("F5", CultureInfo.InvariantCulture) + ", "
-                + w.ToString("F5", CultureInfo.InvariantCulture) + ")";
-        }
     }
 }

@@ -49,10 +49,5 @@ namespace UnityEngine
             return new Vector2(v.x, v.y);
         }
 
-        public override string ToString()
-        {
-            return "(" + x.ToString("F2", CultureInfo.InvariantCulture) + ", "
-                + y.ToString("F2", CultureInfo.InvariantCulture) + ")";
-        }
     }
 }

@@ -39,11 +39,6 @@ namespace UnityEngine
             get { return new Vector3(0f, 0f, 1f); }
         }
 
-        public static Vector3 back
-        {
-            get { return new Vector3(0f, 0f, -1f); }
-        }
-
         public static Vector3 up
         {
             get { return new Vector3(0f, 1f, 0f); }
@@ -57,34 +52,6 @@ namespace UnityEngine
         public static Vector3 right
         {
             get { return new Vector3(1f, 0f, 0f); }
-        }
-
-        public static Vector3 left
-        {
-            get { return new Vector3(-1f, 0f, 0f); }
-        }
-
-        public float magnitude
-        {
-            get { return (float)Math.Sqrt(x * x + y * y + z * z); }
-        }
-
-        public float sqrMagnitude
-        {
-            get { return x * x + y * y + z * z; }
-        }
-
-        public Vector3 normalized
-        {
-            get
-            {
-                float mag = magnitude;
-                if (mag > 1e-5f)
-                {
-                    return this / mag;
-                }
-                return zero;
-            }
         }
 
         public static Vector3 operator +(Vector3 a, Vector3 b)
@@ -148,24 +115,6 @@ namespace UnityEngine
         public static Vector3 Scale(Vector3 a, Vector3 b)
         {
             return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
-        }
-
-        public static float Dot(Vector3 a, Vector3 b)
-        {
-            return a.x * b.x + a.y * b.y + a.z * b.z;
-        }
-
-        public static Vector3 Cross(Vector3 a, Vector3 b)
-        {
-            return new Vector3(
-                a.y * b.z - a.z * b.y,
-                a.z * b.x - a.x * b.z,
-                a.x * b.y - a.y * b.x);
-        }
-
-        public static float Distance(Vector3 a, Vector3 b)
-        {
-            return (a - b).magnitude;
         }
 
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
