@@ -207,6 +207,7 @@ public static class Game
             Transform player = PlayerController.Instance.transform;
             sb.AppendLine("score: " + PlayerCollisionManager.Instance.Score + "  state: " + GameController.Instance.GameState);
             sb.AppendLine("player: " + player.position + " velocity " + player.GetComponent<Rigidbody>().velocity);
+            sb.AppendLine("track: " + Engine.AllObjects().FindAll(go => go.GetComponent<RoadItem>() != null).Count + " pieces");
         }
         return sb.ToString();
     }

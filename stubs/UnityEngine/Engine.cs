@@ -335,7 +335,7 @@ namespace UnityEngine
         }
 
         // Runs once a frame until it returns false.
-        public static void AddTicker(Func<bool> ticker)
+        internal static void AddTicker(Func<bool> ticker)
         {
             tickers.Add(ticker);
         }

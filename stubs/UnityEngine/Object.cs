@@ -56,13 +56,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            if (original is GameObject go)
-            {
-                return Engine.Instantiate(go) as T;
-            }
-            Component comp = original as Component;
-            GameObject copy = Engine.Instantiate(comp.gameObject);
-            return copy.GetComponent(comp.GetType()) as T;
+            return Engine.Instantiate(original as GameObject) as T;
         }
 
         public static void DontDestroyOnLoad(Object target)
@@ -162,18 +156,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in components)
-            {
-                if (type.IsInstanceOfType(c))
-                {
-                    return c;
-                }
-            }
-            return null;
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> found = new List<T>();
@@ -200,10 +182,6 @@ namespace UnityEngine
             return null;
         }
 
-        public void SendMessage(string methodName, object value)
-        {
-            Engine.Send(this, methodName, value);
-        }
     }
 
     public class Component : Object

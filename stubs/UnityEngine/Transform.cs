@@ -101,28 +101,13 @@ namespace UnityEngine
             get { return parentTrans == null ? localScl : Vector3.Scale(parentTrans.lossyScale, localScl); }
         }
 
-        public Vector3 forward
-        {
-            get { return rotation * Vector3.forward; }
-        }
-
-        public Vector3 up
-        {
-            get { return rotation * Vector3.up; }
-        }
-
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
-        }
-
-        public Vector3 TransformPoint(Vector3 point)
+        internal Vector3 TransformPoint(Vector3 point)
         {
             Vector3 local = localPos + localRot * Vector3.Scale(localScl, point);
             return parentTrans == null ? local : parentTrans.TransformPoint(local);
         }
 
-        public Vector3 InverseTransformPoint(Vector3 point)
+        internal Vector3 InverseTransformPoint(Vector3 point)
         {
             Vector3 inParent = parentTrans == null ? point : parentTrans.InverseTransformPoint(point);
             return Divide(Quaternion.Inverse(localRot) * (inParent - localPos), localScl);
