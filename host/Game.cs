@@ -73,7 +73,7 @@ public static class Game
         UIEventListener listener = Listener(objectName);
         if (listener == null)
         {
-            return objectName + " is not on screen";
+            return objectName + " is not on screen or has no listener";
         }
         if (listener.onClick != null)
         {
@@ -87,7 +87,7 @@ public static class Game
         UIEventListener listener = Listener(objectName);
         if (listener == null)
         {
-            return objectName + " is not on screen";
+            return objectName + " is not on screen or has no listener";
         }
         InFrame(() =>
         {

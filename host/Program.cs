@@ -14,7 +14,16 @@ public static class Program
         string line;
         while ((line = input.ReadLine()) != null)
         {
-            string answer = Game.Run(line);
+            string answer;
+            try
+            {
+                answer = Game.Run(line);
+            }
+            catch (Exception e)
+            {
+                // As Unity logs a script's exception and goes on.
+                answer = "exception: " + e.GetType().Name + ": " + e.Message;
+            }
             if (answer == null)
             {
                 break;
