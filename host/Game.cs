@@ -39,11 +39,12 @@ public static class Game
         }
     }
 
-    // What an NGUI button's On Click entry does: the public method on a component of the object.
+    // What an NGUI button's On Click entry does: the public method on a component of the object,
+    // which is the UI root or under it.
     public static string Click(string objectName, string method, params string[] args)
     {
         GameObject go = Shown(objectName);
-        if (go == null)
+        if (go == null || go.transform.root != UIManager.Instance.transform)
         {
             return objectName + " is not on screen";
         }

@@ -21,6 +21,13 @@ public class MenuTests
         return Game.Screen();
     }
 
+    // The phone's billing answering paid, within a frame: only a test's own call buys.
+    static void Paid()
+    {
+        Engine.Post(() => GameBridge.Instance.PayComplete("removeads_03"));
+        Engine.Frame();
+    }
+
     // From the main menu (or, later, from the game-over screen by playing again) to the game-over screen.
     static string PlayToGameOver(bool again = false)
     {
@@ -173,7 +180,9 @@ public class MenuTests
         Assert.DoesNotContain("purchasingLabel", Game.Screen());
         Assert.Equal(0, GameData.Instance.IsCanPlayADS);
 
-        Game.Click("GameBridge", "PayComplete", "removeads_03");
+        Assert.Equal("GameBridge is not on screen", Game.Click("GameBridge", "PayComplete", "removeads_03"));
+        Assert.Equal(0, GameData.Instance.IsCanPlayADS);
+        Paid();
         Game.Click("CommonPanel", "OnClickRemoveADSBtn");
         Game.Wait(0.1f);
         string screen = Game.Screen();
@@ -274,19 +283,6 @@ public class MenuTests
     }
 
     [Fact]
-    public void VideoNotLoadedShowsTheTipForOnePointFourSeconds()
-    {
-        Menu();
-        Game.Click("GameBridge", "VedioComplete", "2");
-        Game.Wait(0.1f);
-        Assert.Contains("[TipPanel]\n  tipLabel: Video loading is incomplete", Game.Screen());
-        Game.Wait(1.2f);
-        Assert.Contains("[TipPanel]", Game.Screen());
-        Game.Wait(0.2f);
-        Assert.DoesNotContain("[TipPanel]", Game.Screen());
-    }
-
-    [Fact]
     public void PlatformBridgeCarriesBannersInterstitialsEventsShareAndLanguage()
     {
         Menu();
@@ -341,7 +337,7 @@ public class MenuTests
         GameData.Instance.IsCanShake = false;
         GameData.Instance.UpdateGamedata(700, 0, 0, 0, 0, 0, 0, 0, 0, 0, false);
         GameData.Instance.UpdateGamedata(300, 0, 0, 0, 0, 0, 0, 0, 0, 0, false);
-        Game.Click("GameBridge", "PayComplete", "removeads_03");
+        Paid();
 
         string screen = Menu(false);
         Assert.Contains("diamondNumLabel: 20", screen);

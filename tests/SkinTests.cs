@@ -151,6 +151,29 @@ public class SkinTests
     }
 
     [Fact]
+    public void VideoNotLoadedShowsTheTipForOnePointFourSecondsAndCountsNothing()
+    {
+        OpenSkins();
+        System.Environment.SetEnvironmentVariable("VIDEO_NOT_LOADED", "1");
+        try
+        {
+            TapSkin(2);
+        }
+        finally
+        {
+            System.Environment.SetEnvironmentVariable("VIDEO_NOT_LOADED", null);
+        }
+        Game.Wait(0.1f);
+        string screen = Game.Screen();
+        Assert.Contains("[TipPanel]\n  tipLabel: Video loading is incomplete", screen);
+        Assert.Contains("diaNumLabel: 0/3\n  skinName: Role3\n", screen);
+        Game.Wait(1.2f);
+        Assert.Contains("[TipPanel]", Game.Screen());
+        Game.Wait(0.2f);
+        Assert.DoesNotContain("[TipPanel]", Game.Screen());
+    }
+
+    [Fact]
     public void TappingTheWornSkinChangesNothing()
     {
         string before = OpenSkins();

@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.AndroidJavaClass and AndroidJavaObject, and for the phone's activity
 // behind them (its ad, billing, analytics and share services). The activity answers the way the
 // phone does, by a message to the object named GameBridge in the next frame: a video is always
-// watched, billing always answers unpaid, a share always succeeds. Banners, interstitials and
+// watched, except that no video is loaded ("2") while the environment variable VIDEO_NOT_LOADED
+// is 1; billing always answers unpaid, a share always succeeds. Banners, interstitials and
 // analytics events are only logged in Activity.calls.
 using System.Collections.Generic;
 using System.Globalization;
@@ -48,7 +49,7 @@ namespace UnityEngine
             switch (method)
             {
                 case "ShowVedioAd":
-                    Answer("VedioComplete", "1");
+                    Answer("VedioComplete", System.Environment.GetEnvironmentVariable("VIDEO_NOT_LOADED") == "1" ? "2" : "1");
                     break;
                 case "PayForItem":
                     Answer("PayFailed", args[0]);
