@@ -356,7 +356,7 @@ public static class Scenes
         Transform t = road.transform;
         Obj("sign", t, new Vector3(0, 0, 6)).AddComponent<BoxCollider>().isTrigger = true;
         GameObject line = Obj("scoreLine", t, false);
-        line.AddComponent<MeshFilter>().mesh = new Mesh { name = "scoreLine", bounds = new Bounds(Vector3.zero, new Vector3(0.2f, 12f, 0.1f)) };
+        line.AddComponent<MeshFilter>().sharedMesh = new Mesh { name = "scoreLine", bounds = new Bounds(Vector3.zero, new Vector3(0.2f, 12f, 0.1f)) };
         Obj("scoreLine2", line.transform, new Vector3(1.5f, 0, 0));
         Contact(StringManager.Tag_AddSpeed, t, new Vector3(0, 0.5f, 2), true, false);
         Contact(StringManager.Tag_Pop, t, new Vector3(0, 0.5f, 4), false, false);

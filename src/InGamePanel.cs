@@ -54,8 +54,7 @@ public class InGamePanel : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Once isPause is set it is never cleared here, so the player stays pinned every frame
-        // from then on.
+        // Once isPause is set the player stays pinned every frame until OnDrag resumes play.
         if (isPause)
         {
             PlayerController.Instance.GetComponent<Rigidbody>().velocity = Vector3.zero;
@@ -136,6 +135,7 @@ public class InGamePanel : MonoBehaviour
     /// </summary>
     public void OnDrag(GameObject btn, Vector2 delta)
     {
+        isPause = false;
         if (firstPlayGame == 0)
         {
             firstPlayGame = 1;

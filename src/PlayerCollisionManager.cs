@@ -806,14 +806,16 @@ public class PlayerCollisionManager : MonoBehaviour
             playerController.ZeroSpeed();
             playerController.ControllerGravity(false);
             playerController.ChangeSpeedToStageSpeed();
-            // Clears the score-line visuals directly instead of through the setter, so no speed
-            // change or reset of the chain count happens here.
+            // Ends the chain directly instead of through the setter, so no speed change happens
+            // here.
             if (IsContinueScoreLine)
             {
 
                 GeneratePath.Instance.HideOrShowScoreLine(false);
                 playerAnimator.PlayScoreLineEffect(0, true);
                 playerController.IsContinueScoreLine = false;
+                isContinueScoreLine = false;
+                continueScoreLineNum = 0;
             }
             // If a tunnel camera was started, it is ended before the common camera is restored.
             if (tunnelTriggerBool)

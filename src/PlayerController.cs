@@ -360,7 +360,7 @@ public class PlayerController : MonoBehaviour
         {
             rigiPlayer.constraints = ~RigidbodyConstraints.FreezeRotation;
             rigiPlayer.constraints = RigidbodyConstraints.FreezeRotationY;
-            rigiPlayer.constraints = RigidbodyConstraints.FreezeRotationZ;
+            rigiPlayer.constraints |= RigidbodyConstraints.FreezeRotationZ;
         }
         else
         {

@@ -308,7 +308,7 @@ public class RoadItem : MonoBehaviour
         {
             // The score line's mesh y extent times its world y scale gives its length along world
             // forward.
-            float length = scoreLineTrans.GetComponent<MeshFilter>().mesh.bounds.size.y * scoreLineTrans.lossyScale.y;
+            float length = scoreLineTrans.GetComponent<MeshFilter>().sharedMesh.bounds.size.y * scoreLineTrans.lossyScale.y;
             int diamondNum;
             float distanceDiamond;
             if (diaType == DiamondShowType.MultiBigInterval)

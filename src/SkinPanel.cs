@@ -324,6 +324,8 @@ public class SkinPanel : MonoBehaviour
     /// </summary>
     void VedioSuccessGetDia()
     {
+        //调用视频广告获得钻石
+        GameData.Instance.DiamondAllNum += vedioGetCoinNum;
         StartCoroutine(WaitUpdateDia());
     }
 
@@ -339,9 +341,6 @@ public class SkinPanel : MonoBehaviour
         // Disabled so the fade does not start until the scale-in has had 0.4 s.
         getDiaTweenAlpha.enabled = false;
         getDiaTweenScale.PlayForward();
-
-        //调用视频广告获得钻石
-        GameData.Instance.DiamondAllNum += vedioGetCoinNum;
 
         yield return new WaitForSeconds(0.4f);
         getDiaTweenAlpha.enabled = true;

@@ -247,6 +247,7 @@ public class PlayTests
     {
         StartRun();
         Game.Wait(0.5f);
+        Assert.Equal(500, Land(1));
         Pass(1, 0);
         Game.Enter("DeathFlat");
         int score = Score;
@@ -263,6 +264,9 @@ public class PlayTests
         Game.Drag("dragToGameBtn", 5, 0);
         Game.Wait(1f);
         Assert.True(Score > score);
+        // The chain broken by the fall starts again at 500.
+        Assert.Equal(500, Land(2));
+        Assert.True(Game.Nth("FlatRoad", 3).transform.FindChildByName("scoreLine").gameObject.activeSelf);
 
         for (int i = 1; i < 400 && Game.Nth("TunnelGenerate") == null; i++)
         {
@@ -302,6 +306,15 @@ public class PlayTests
         Game.Drag("dragToGameBtn", 5, 0);
         Game.Wait(1f);
         Assert.True(Score > score && Body.velocity.z > 0);
+        // The change-colour button holds the player until play is resumed by a drag.
+        Game.Click("InGamePanel", "OnClickChangeCorlor");
+        Game.Wait(0.5f);
+        Assert.Equal(Vector3.zero, Body.velocity);
+        Game.Click("InGamePanel", "OnClickPauseBtn");
+        Game.Click("InGamePanel", "OnClickGoOnBtn");
+        Game.Drag("dragToGameBtn", 5, 0);
+        Game.Wait(0.5f);
+        Assert.True(Body.velocity.z > 0);
 
         Game.Click("InGamePanel", "OnClickPauseBtn");
         Game.Click("InGamePanel", "OnClickRestart");
