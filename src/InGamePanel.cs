@@ -148,6 +148,7 @@ public class InGamePanel : MonoBehaviour
         {
             if (PlayerCollisionManager.Instance.IsRevive)
             {
+                GameController.Instance.GameState = (int)GameStateCode.Normal;
                 PlayerCollisionManager.Instance.WaitRevive();
             }
             else

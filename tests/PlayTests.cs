@@ -261,10 +261,13 @@ public class PlayTests
         Vector3 above = Game.Nth("FlatRoad", 1).transform.position + Vector3.up * 10 + Vector3.forward * 2;
         Assert.Equal(above.ToString(), Player.position.ToString());
         Assert.Contains("dragToGameBtn (", Game.Screen());
+        // Paused before the drag, the revived run still steers; the chain broken by the fall
+        // starts again at 500.
+        Game.Click("InGamePanel", "OnClickPauseBtn");
+        Game.Click("InGamePanel", "OnClickGoOnBtn");
         Game.Drag("dragToGameBtn", 5, 0);
         Game.Wait(1f);
         Assert.True(Score > score);
-        // The chain broken by the fall starts again at 500.
         Assert.Equal(500, Land(2));
         Assert.True(Game.Nth("FlatRoad", 3).transform.FindChildByName("scoreLine").gameObject.activeSelf);
 
