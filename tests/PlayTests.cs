@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 8-15: a game from the start button to the game-over screen, then the rules they rest on.
+// A game from the start button to the game-over screen, then the rules it rests on.
 public class PlayTests
 {
     static Transform Player => PlayerController.Instance.transform;
