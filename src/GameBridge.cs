@@ -472,7 +472,7 @@ public class GameBridge : MonoBehaviour
             {
 
                 CallBackEvent.Invoke(CallBackType.VedioNoLoaded, string.Empty);
-                UIManager.Instance.ShowHidePanel("TipPanel", true, 3);
+                UIManager.Instance.ShowHidePanel("TipPanel", true, (int)DepthCode.Normal);
             }
         }
     }

@@ -75,7 +75,7 @@ public class OverPanel : MonoBehaviour
 		}
 		scoreLb.text=currentScore.ToString();
 
-		UIManager.Instance.ShowHidePanel("InGamePanel",false,3);
+		UIManager.Instance.ShowHidePanel("InGamePanel",false,(int)DepthCode.Normal);
 
 		GameController.Instance.UpdateGameDataWhenGameOver();
 
@@ -149,8 +149,8 @@ public class OverPanel : MonoBehaviour
 	{
 		AudioManager.Instance.playSoundEffect(SoundEffects.ClickBtn);
 		LoadSceneManager.Instance.LoadEasyScene(1,"CommonPanel");
-		UIManager.Instance.ShowHidePanel("OverPanel",false,3);
-		UIManager.Instance.ShowHidePanel("SkinPanel",false,3);
+		UIManager.Instance.ShowHidePanel("OverPanel",false,(int)DepthCode.Normal);
+		UIManager.Instance.ShowHidePanel("SkinPanel",false,(int)DepthCode.Normal);
 	}
 
 	public void OnClickVedioGetCoinBtn()
@@ -209,7 +209,7 @@ public class OverPanel : MonoBehaviour
 	public void OnClickSkinBtn()
 	{
 		AudioManager.Instance.playSoundEffect(SoundEffects.ClickBtn);
-		UIManager.Instance.ShowHidePanel("SkinPanel",true,3);
+		UIManager.Instance.ShowHidePanel("SkinPanel",true,(int)DepthCode.Normal);
 	}
 
 	public void OnClickPlayAgainBtn()
@@ -232,7 +232,7 @@ public class OverPanel : MonoBehaviour
 		GameData.Instance.isRestart=true;
 		LoadSceneManager.Instance.LoadEasyScene(1,string.Empty);
 		yield return new WaitForSeconds(0.1f);
-		UIManager.Instance.ShowHidePanel("OverPanel",false,3);
+		UIManager.Instance.ShowHidePanel("OverPanel",false,(int)DepthCode.Normal);
 	}
 
 	#endregion

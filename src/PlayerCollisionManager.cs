@@ -95,7 +95,7 @@ public class PlayerCollisionManager : MonoBehaviour
     {
         // gameState 2 is the dead state; collisions and triggers are ignored until a revive moves
         // it back to 1.
-        if (gameState == 2)
+        if (gameState == (int)GameStateCode.Death)
         {
             return;
         }
@@ -200,7 +200,7 @@ public class PlayerCollisionManager : MonoBehaviour
     }
     void OnCollisionExit(Collision collision)
     {
-        if (gameState == 2)
+        if (gameState == (int)GameStateCode.Death)
         {
             return;
         }
@@ -243,7 +243,7 @@ public class PlayerCollisionManager : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        if (gameState == 2)
+        if (gameState == (int)GameStateCode.Death)
         {
             return;
         }
@@ -319,7 +319,7 @@ public class PlayerCollisionManager : MonoBehaviour
 
                
                 // Entering state 1 through the state event starts base scoring on later plays.
-                GameController.Instance.GameState = 1;
+                GameController.Instance.GameState = (int)GameStateCode.Run;
                 recordPosForRevive = tempTrans;//记录起点
                 break;
             case "ChangeWhite":
@@ -338,7 +338,7 @@ public class PlayerCollisionManager : MonoBehaviour
     }
     void OnTriggerExit(Collider collision)
     {
-        if (gameState == 2)
+        if (gameState == (int)GameStateCode.Death)
         {
             return;
         }
@@ -768,8 +768,8 @@ public class PlayerCollisionManager : MonoBehaviour
         GameController.Instance.UpdateGameData(score, diamondNum, 0, 0, 0, 0, 0, 0, 0, 0, isRevive);
         // Setting state 2 raises the state event, which stops all coroutines including base
         // scoring.
-        GameController.Instance.GameState = 2;
-        UIManager.Instance.ShowHidePanel("RevivePanel", true, 3);
+        GameController.Instance.GameState = (int)GameStateCode.Death;
+        UIManager.Instance.ShowHidePanel("RevivePanel", true, (int)DepthCode.Normal);
     }
     //死亡有隧道 走隧道复活 其他走刚才发光板位置复活
     private void WaitChangeReviveState(int deathTypeTem)
@@ -840,7 +840,7 @@ public class PlayerCollisionManager : MonoBehaviour
         {
             // Revive runs only on the edge from the dead state to running, then isRevive keeps
             // base scoring from starting here; WaitRevive starts it later.
-            if (GameController.Instance.GameState == 1 && gameState == 2)
+            if (GameController.Instance.GameState == (int)GameStateCode.Run && gameState == (int)GameStateCode.Death)
             {
                 //以前的状态为死亡状态 现在为运行状态
                 WaitChangeReviveState(deathType);
@@ -850,7 +850,7 @@ public class PlayerCollisionManager : MonoBehaviour
             // The local copy is updated after the revive check so that check can still see the
             // previous state.
             gameState = GameController.Instance.GameState;
-            if (gameState == 1)
+            if (gameState == (int)GameStateCode.Run)
             {
                 if (!isRevive)
                 {
@@ -863,11 +863,11 @@ public class PlayerCollisionManager : MonoBehaviour
                 }
             
             }
-            else if (gameState == 4)
+            else if (gameState == (int)GameStateCode.Pause)
             {
                 StopAllCoroutines();
             }
-            else if (gameState == 2)
+            else if (gameState == (int)GameStateCode.Death)
             {
                 StopAllCoroutines();
             }

@@ -593,7 +593,7 @@ public class PlayerController : MonoBehaviour
 
     public void TouchOver()
     {
-        if (GameController.Instance.GameState == 2|| GameController.Instance.GameState == 4)
+        if (GameController.Instance.GameState == (int)GameStateCode.Death|| GameController.Instance.GameState == (int)GameStateCode.Pause)
             return;
         if(state==1)
         {
@@ -621,7 +621,7 @@ public class PlayerController : MonoBehaviour
 
     public void TouchBegin()
     {
-        if (GameController.Instance.GameState == 2)
+        if (GameController.Instance.GameState == (int)GameStateCode.Death)
             return;
         if (state==1&&currentRoadType == RoadType.URoad)
         {

@@ -246,8 +246,8 @@ public class RankPanel : MonoBehaviour
 	public void OnClickReturnBtn()
 	{
 		AudioManager.Instance.playSoundEffect(SoundEffects.ClickBtn);
-		UIManager.Instance.ShowHidePanel("RankPanel",false,3);
-		UIManager.Instance.ShowHidePanel("GameMainPanel",true,3);
+		UIManager.Instance.ShowHidePanel("RankPanel",false,(int)DepthCode.Normal);
+		UIManager.Instance.ShowHidePanel("GameMainPanel",true,(int)DepthCode.Normal);
 	}
 
 	public void OnClickShare()

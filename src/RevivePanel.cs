@@ -24,7 +24,7 @@ public class RevivePanel : MonoBehaviour
 
 	void OnEnable()
 	{
-		UIManager.Instance.ShowHidePanel("InGamePanel",false,3);//隐藏InGamePanel
+		UIManager.Instance.ShowHidePanel("InGamePanel",false,(int)DepthCode.Normal);//隐藏InGamePanel
 
 		timer=0.0f;
 		// When the revive limit is already used up, the panel skips itself and opens the game-over
@@ -32,8 +32,8 @@ public class RevivePanel : MonoBehaviour
 		if(currentReviveNum>=reviveMaxNum)
 		{
 			currentReviveNum=0;
-			UIManager.Instance.ShowHidePanel("RevivePanel",false,3);
-			UIManager.Instance.ShowHidePanel("OverPanel",true,3);
+			UIManager.Instance.ShowHidePanel("RevivePanel",false,(int)DepthCode.Normal);
+			UIManager.Instance.ShowHidePanel("OverPanel",true,(int)DepthCode.Normal);
 			isNeedCalTime=false;
 		}
 		else
@@ -72,8 +72,8 @@ public class RevivePanel : MonoBehaviour
 	void ChangeOverPanel()
 	{
 		currentReviveNum=0;
-		UIManager.Instance.ShowHidePanel("RevivePanel",false,3);//隐藏RevivePanel
-		UIManager.Instance.ShowHidePanel("OverPanel",true,3);//显示OverPanel
+		UIManager.Instance.ShowHidePanel("RevivePanel",false,(int)DepthCode.Normal);//隐藏RevivePanel
+		UIManager.Instance.ShowHidePanel("OverPanel",true,(int)DepthCode.Normal);//显示OverPanel
 	}
 
 	void UpdateTimeLabel()
@@ -109,8 +109,8 @@ public class RevivePanel : MonoBehaviour
 	{
 		currentReviveNum++;
 		GameController.Instance.GameState=(int)GameStateCode.Run;
-		UIManager.Instance.ShowHidePanel("RevivePanel",false,3);
-		UIManager.Instance.ShowHidePanel("InGamePanel",true,3);
+		UIManager.Instance.ShowHidePanel("RevivePanel",false,(int)DepthCode.Normal);
+		UIManager.Instance.ShowHidePanel("InGamePanel",true,(int)DepthCode.Normal);
 	}
 
 	public void OnClickSkip()

@@ -71,13 +71,13 @@ public class SetPanel : MonoBehaviour
 	public void OnClickReturnBtn()
 	{
 		AudioManager.Instance.playSoundEffect(SoundEffects.ClickBtn);
-		UIManager.Instance.ShowHidePanel("SetPanel",false,3);
+		UIManager.Instance.ShowHidePanel("SetPanel",false,(int)DepthCode.Normal);
 		UnityEngine.Debug.Log("Setgamestate:"+GameController.Instance.GameState);
 		// The main panel is shown again only when closing from the waiting state; during play,
 		// closing just hides the settings.
 		if(GameController.Instance.GameState==(int)GameStateCode.Wait)
 		{
-			UIManager.Instance.ShowHidePanel("GameMainPanel",true,3);
+			UIManager.Instance.ShowHidePanel("GameMainPanel",true,(int)DepthCode.Normal);
 		}
 	}
 

@@ -104,12 +104,12 @@ public class SkinItem : MonoBehaviour
 			currentLeastNum=GameData.Instance.GetSkinLockAddNum(id);
 			// LockType 1 is unlocked by ads and 2 by shares, both showing progress as done/needed,
 			// e.g. "2/5"; any other type shows only the diamond price.
-			if(lockType==1)
+			if(lockType==(int)UnLockType.VedioUnLock)
 			{
 				adsIocn.gameObject.SetActive(true);
 				diaNumLabel.text=currentLeastNum+"/"+diamondNum.ToString();
 			}
-			else if(lockType==2)
+			else if(lockType==(int)UnLockType.ShareToFriendUnLock)
 			{
 				shareIcon.gameObject.SetActive(true);
 				diaNumLabel.text=currentLeastNum+"/"+diamondNum.ToString();

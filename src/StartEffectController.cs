@@ -311,7 +311,7 @@ public class StartEffectController : MonoBehaviour
         currentPlayerModel.parent = playerModelParent;
         currentPlayerModel.gameObject.SetActive(false);
         currentPlayerModel = null;
-        SkinData skinData= DataManager.m_SkinDataManager.GetData(1, selectedId);
+        SkinData skinData= DataManager.m_SkinDataManager.GetData((int)ItemType.Skin, selectedId);
         if (skinData != null)
         {
             string PrefabName = skinData.PrefabName;
