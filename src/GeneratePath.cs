@@ -337,7 +337,7 @@ public class GeneratePath : MonoBehaviour
         // 18, then fixedGroupNumToGenerateTunnelMax. Tunnels therefore come at counts 6, 7, 12,
         // 18, 24 and every 6 after. Because this test comes first, a tunnel can follow a
         // water-ball group.
-        if ((currentGroupNum) % fixedGroupNumToGenerateTunnel == 0 && currentPathType != PathBigType.Tunnel)
+        if (currentGroupNum % fixedGroupNumToGenerateTunnel == 0 && currentPathType != PathBigType.Tunnel)
         {
             //生成隧道就如同一个计时功能，固定路段组的数量生成隧道
             //当生成隧道到达一定次数fixedGroupNumToGenerateTunnelMax时，再保持一个间隔生成隧道
@@ -433,7 +433,7 @@ public class GeneratePath : MonoBehaviour
         {
             prefab = flatRoad_3[GetRandomIntValue(0, flatRoad_3_length)];
         }
-        GameObject obj = Instantiate(prefab) as GameObject;
+        GameObject obj = Instantiate(prefab);
         // everyGroupNum is passed as the group length. It matches the loop count because
         // GenerateGroupPath passes everyGroupNum to GenerateAGroupDangBan.
         SetCloneObjProperty(obj, RoadType.FlatRoad, numIndex, everyGroupNum);
@@ -454,7 +454,7 @@ public class GeneratePath : MonoBehaviour
         {
             prefab = uRoad_2[GetRandomIntValue(0, uRoad_2_length)];
         }
-        GameObject obj = Instantiate(prefab) as GameObject;
+        GameObject obj = Instantiate(prefab);
         SetCloneObjProperty(obj, RoadType.URoad, numIndex, everyGroupNum);
     }
 
@@ -606,7 +606,7 @@ public class GeneratePath : MonoBehaviour
         for (int index = 0; index < num; index++)
         {
             GameObject prefab = circleSpecialRoad[GetRandomIntValue(0, circleSpecialRoad_length)];
-            GameObject obj = Instantiate(prefab) as GameObject;
+            GameObject obj = Instantiate(prefab);
             SetCloneObjProperty(obj, RoadType.WaterBall, index, num);
         }
     }
@@ -619,7 +619,7 @@ public class GeneratePath : MonoBehaviour
         for (int index = 0; index < num; index++)
         {
             GameObject prefab = tunnelSpecialRoad[GetRandomIntValue(0, tunnelSpecialRoad_length)];
-            GameObject obj = Instantiate(prefab) as GameObject;
+            GameObject obj = Instantiate(prefab);
             SetCloneObjProperty(obj, RoadType.Tunnel, index, num);
         }
     }
@@ -680,16 +680,15 @@ public class GeneratePath : MonoBehaviour
                 tempTrans2.parent = tempTrans;
                 float randomLeftRight = GetRandomFloatValue(buildingLROffsetMin, buildingLROffsetMax);
                 float randomUpDown = GetRandomFloatValue(buildingUDOffsetMin, buildingUDOffsetMax);
-                int tem = i;
                 if (j == 0)
                 {
                     // j 0 goes left and j 1 goes right, 4 × 0.8–1.2 from the centre. Each is
                     // lowered by its row's share of the drop plus 0.8–1.2.
-                    tempTrans2.localPosition = new Vector3(-buildingLeftRightDis * randomLeftRight, -tem * heightOnly - randomUpDown, i * buildingWidth);
+                    tempTrans2.localPosition = new Vector3(-buildingLeftRightDis * randomLeftRight, -i * heightOnly - randomUpDown, i * buildingWidth);
                 }
                 else
                 {
-                    tempTrans2.localPosition = new Vector3(buildingLeftRightDis * randomLeftRight, -tem * heightOnly - randomUpDown, i * buildingWidth);
+                    tempTrans2.localPosition = new Vector3(buildingLeftRightDis * randomLeftRight, -i * heightOnly - randomUpDown, i * buildingWidth);
                 }
                 tempTrans2.localRotation = Quaternion.identity;
             }

@@ -189,7 +189,7 @@ public class InputManager : MonoBehaviour {
 			
 			Vector2 offset = (Vector2)Input.mousePosition - touchStartPos;
 
-			offset = (Vector2)(new Vector3(offset.x, 0, 0) * inputSensity);
+			offset = new Vector3(offset.x, 0, 0) * inputSensity;
 			HandleTouchOrMouseOn (offset);
 			touchStartPos = Input.mousePosition;
 		}

@@ -646,7 +646,7 @@ public class PlayerCollisionManager : MonoBehaviour
         // score lines, and only the true-to-false edge resets the chain and restores speed.
         set
         {
-            if (isContinueScoreLine == true && value == false)//连续弹起状态退出
+            if (isContinueScoreLine && !value)//连续弹起状态退出
             {
                 //清0
                 continueScoreLineNum = 0;
@@ -655,7 +655,7 @@ public class PlayerCollisionManager : MonoBehaviour
                 playerAnimator.PlayScoreLineEffect(0, true);
                 playerController.IsContinueScoreLine = false;
             }
-            else if (isContinueScoreLine == false && value == true)//进入弹起连续得分状态
+            else if (!isContinueScoreLine && value)//进入弹起连续得分状态
             {
                 GeneratePath.Instance.HideOrShowScoreLine(true);
                 playerController.IsContinueScoreLine = true;

@@ -166,7 +166,7 @@ public class RankPanel : MonoBehaviour
 			}
 			else
 			{
-				itemObjTem=GameObject.Instantiate(rankItemObj)as GameObject;
+				itemObjTem=GameObject.Instantiate(rankItemObj);
 			}
 			if(itemObjTem!=null)
 			{

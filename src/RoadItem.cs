@@ -126,7 +126,7 @@ public class RoadItem : MonoBehaviour
         groupRoadNum = currentGroupRoadNum;
         // Even indices start toward negative x and odd ones toward positive x, so neighbouring
         // swaying segments first move apart.
-        bool leftRightBool = num % 2 == 0 ? true : false;
+        bool leftRightBool = num % 2 == 0;
         if (type == RoadType.WaterBall)
         {
             int randomTem = Random.Range(0, 100);
@@ -296,7 +296,7 @@ public class RoadItem : MonoBehaviour
         // child.
         if (diaType == DiamondShowType.Single)
         {
-            GameObject obj = Instantiate(diaPre) as GameObject;
+            GameObject obj = Instantiate(diaPre);
             if (obj != null)
             {
                 Transform trans = obj.transform;
@@ -345,7 +345,7 @@ public class RoadItem : MonoBehaviour
             // Starting at 1 means no gem sits on the start point itself.
             for (int diaIndex = 1; diaIndex <= diamondNum; diaIndex++)
             {
-                GameObject obj = Instantiate(diaPre) as GameObject;
+                GameObject obj = Instantiate(diaPre);
                 if (obj != null)
                 {
                     Transform trans = obj.transform;

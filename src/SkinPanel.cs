@@ -162,7 +162,7 @@ public class SkinPanel : MonoBehaviour
             }
             else
             {
-                GameObject _go = Instantiate(item) as GameObject;
+                GameObject _go = Instantiate(item);
                 if (_go != null)
                 {
 

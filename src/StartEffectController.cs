@@ -314,8 +314,7 @@ public class StartEffectController : MonoBehaviour
         SkinData skinData= DataManager.m_SkinDataManager.GetData((int)ItemType.Skin, selectedId);
         if (skinData != null)
         {
-            string PrefabName = skinData.PrefabName;
-            ChangePlayer(PrefabName);
+            ChangePlayer(skinData.PrefabName);
         }
         else
         {

@@ -156,7 +156,7 @@ public class TunnelSetting : MonoBehaviour
             // Each diamond starts on the tunnel floor, radius below the axis, and is then swung
             // around the axis by the wave angle.
             Vector3 pos = new Vector3(vor3.x, vor3.y - rediusTunnel, vor3.z);
-            GameObject go = Instantiate(diamonPrefab) as GameObject;
+            GameObject go = Instantiate(diamonPrefab);
             if (go != null)
             {
                 go.transform.position = pos;
@@ -188,7 +188,7 @@ public class TunnelSetting : MonoBehaviour
 
             Vector3 vor3 = new Vector3(tunnelStartPoint.position.x, tunnelStartPoint.position.y, tunnelStartPoint.position.z + i * dis);
             Vector3 pos = new Vector3(vor3.x, vor3.y - rediusTunnel, vor3.z);
-            GameObject go = Instantiate(diamonPrefab) as GameObject;
+            GameObject go = Instantiate(diamonPrefab);
             if (go != null)
             {
                 go.transform.position = pos;
@@ -212,7 +212,7 @@ public class TunnelSetting : MonoBehaviour
         {
             Vector3 vor3 = new Vector3(tunnelStartPoint.position.x, tunnelStartPoint.position.y, tunnelStartPoint.position.z + i * dis);
             Vector3 pos = new Vector3(vor3.x, vor3.y - rediusTunnel, vor3.z);
-            GameObject go = Instantiate(diamonPrefab) as GameObject;
+            GameObject go = Instantiate(diamonPrefab);
             if (go != null)
             {
                 go.transform.position = pos;
@@ -260,7 +260,7 @@ public class TunnelSetting : MonoBehaviour
             Debug.Log("angleTem:"+angleTem);
             Vector3 vor3 = new Vector3(tunnelStartPoint.position.x, tunnelStartPoint.position.y, tunnelStartPoint.position.z + i * dis);
             Vector3 pos = new Vector3(vor3.x, vor3.y - rediusTunnel, vor3.z);
-            GameObject go = Instantiate(diamonPrefab) as GameObject;
+            GameObject go = Instantiate(diamonPrefab);
             if (go != null)
             {
                 go.transform.position = pos;
@@ -307,7 +307,7 @@ public class TunnelSetting : MonoBehaviour
             }
             Vector3 vor3 = new Vector3(tunnelStartPoint.position.x, tunnelStartPoint.position.y, tunnelStartPoint.position.z + i * dis);
             Vector3 pos = new Vector3(vor3.x, vor3.y - rediusTunnel, vor3.z);
-            GameObject go = Instantiate(diamonPrefab) as GameObject;
+            GameObject go = Instantiate(diamonPrefab);
             if (go != null)
             {
                 go.transform.position = pos;
