@@ -22,7 +22,7 @@ public class CameraFollowScript : MonoBehaviour {
 	}
 
 	void Start () {
-		StartCoroutine(ISStart(2));
+		StartCoroutine(WaitEnableAngleDamping(2));
 	}
 
 	void LateUpdate () {
@@ -40,7 +40,7 @@ public class CameraFollowScript : MonoBehaviour {
 		float inputHeight   = Mathf.Lerp(currentHeight, wantedHeight, heightDamping*Time.deltaTime);
 		float currentAngle    = transform.eulerAngles.y;
 		float wantedAngle     = dstAngleWithDirection;
-		// angleDamping stays 0 until ISStart sets it, so for the first two seconds LerpAngle keeps
+		// angleDamping stays 0 until WaitEnableAngleDamping sets it, so for the first two seconds LerpAngle keeps
 		// the current yaw.
 		float inputAngle    = Mathf.LerpAngle(currentAngle, wantedAngle, angleDamping*Time.deltaTime);
 		Quaternion inputRotation    = Quaternion.Euler(0, inputAngle, 0);
@@ -52,7 +52,7 @@ public class CameraFollowScript : MonoBehaviour {
 		transform.position     = tagV;
 	}
 
-	IEnumerator ISStart (int time) {
+	IEnumerator WaitEnableAngleDamping (int time) {
 		yield return new WaitForSeconds(time);
 		angleDamping=_angleDamping;
 	}

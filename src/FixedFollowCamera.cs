@@ -18,7 +18,7 @@ public class FixedFollowCamera : MonoBehaviour {
 
     Vector3 offset;
 
-    Vector3 oldPosition;
+    Vector3 newPosition;
 
     Vector3 startPosition;
 
@@ -39,7 +39,7 @@ public class FixedFollowCamera : MonoBehaviour {
 	
 	void LateUpdate() 
     {
-        oldPosition = transform.position;
+        newPosition = transform.position;
         
         if(!freazeX)
         {
@@ -47,14 +47,14 @@ public class FixedFollowCamera : MonoBehaviour {
         if(!freazeY)
         {
             // smoothTime is a rate, not a time: 0.3 at 30 fps closes 1% of the gap per frame.
-            oldPosition.y = Mathf.Lerp(transform.position.y, target.position.y + offset.y, smoothTimeY * Time.deltaTime);
+            newPosition.y = Mathf.Lerp(transform.position.y, target.position.y + offset.y, smoothTimeY * Time.deltaTime);
         }
 
         if(!freazeZ)
         {
-            oldPosition.z = Mathf.Lerp(transform.position.z, target.position.z + offset.z, smoothTimeZ * Time.deltaTime);
+            newPosition.z = Mathf.Lerp(transform.position.z, target.position.z + offset.z, smoothTimeZ * Time.deltaTime);
         }
-        transform.position = oldPosition;
+        transform.position = newPosition;
 	}
 
     public void ResetPosition()

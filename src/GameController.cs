@@ -100,13 +100,13 @@ public class GameController : MonoBehaviour
 
     #endregion
 
-    public void UpdateGameData(int scoreTem, int diamondNumTemTem, float popTimeTemTem,
-                               float gameTimeTemTem, int gameDistanceTem, int skipNumTem,
+    public void UpdateGameData(int scoreTem, int diamondNumTem, float popTimeTem,
+                               float gameTimeTem, int gameDistanceTem, int skipNumTem,
                                int skipWaterBallNumTem, int passTunnelNumTem, int passObstacleNumTem,
                                int continueScoreLineTem, bool isReviveTem)
     {
         score = scoreTem;
-        diamondNum = diamondNumTemTem;
+        diamondNum = diamondNumTem;
         isRevive = isReviveTem;
     }
 
@@ -135,14 +135,14 @@ public class GameController : MonoBehaviour
     {
     }
 
-    public void ChangeLightCameraFog(bool gameTrue)
+    public void ChangeLightCameraFog(bool isStartLook)
     {
-        startLightTrans.gameObject.SetActive(gameTrue);
-        gameLightTrans.gameObject.SetActive(!gameTrue);
+        startLightTrans.gameObject.SetActive(isStartLook);
+        gameLightTrans.gameObject.SetActive(!isStartLook);
 
         // true selects the start look: start light, start profile and fog pushed out to 400–401
         // units. false gives the in-game 20–60 fog.
-        if (gameTrue)//startprocess
+        if (isStartLook)//startprocess
         {
             cameraMainProcess.profile = startProcess;
             RenderSettings.fogStartDistance = 400;

@@ -654,7 +654,7 @@ public class GeneratePath : MonoBehaviour
         //此组梯形的个数
         int temLength = (int)(distanceZ / buildingWidth);
         //每一个小梯形的高度
-        float heightOnly = distanceY / temLength;
+        float heightStep = distanceY / temLength;
 
         for (int i = -2; i <= temLength - 2; i++)
         {
@@ -684,11 +684,11 @@ public class GeneratePath : MonoBehaviour
                 {
                     // j 0 goes left and j 1 goes right, 4 × 0.8–1.2 from the centre. Each is
                     // lowered by its row's share of the drop plus 0.8–1.2.
-                    tempTrans2.localPosition = new Vector3(-buildingLeftRightDis * randomLeftRight, -i * heightOnly - randomUpDown, i * buildingWidth);
+                    tempTrans2.localPosition = new Vector3(-buildingLeftRightDis * randomLeftRight, -i * heightStep - randomUpDown, i * buildingWidth);
                 }
                 else
                 {
-                    tempTrans2.localPosition = new Vector3(buildingLeftRightDis * randomLeftRight, -i * heightOnly - randomUpDown, i * buildingWidth);
+                    tempTrans2.localPosition = new Vector3(buildingLeftRightDis * randomLeftRight, -i * heightStep - randomUpDown, i * buildingWidth);
                 }
                 tempTrans2.localRotation = Quaternion.identity;
             }

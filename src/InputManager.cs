@@ -122,10 +122,10 @@ public class InputManager : MonoBehaviour {
 				Vector2 offset = touch.position - touchStartPos;
 
 				// Only horizontal movement counts; at 8e-3, a drag of 100 pixels gives 0.8 units.
-				Vector3 offset1=new Vector3(offset.x, 0, 0) * inputSensity;
+				Vector3 moveOffset=new Vector3(offset.x, 0, 0) * inputSensity;
 
 
-				HandleTouchOrMouseOn (offset1);
+				HandleTouchOrMouseOn (moveOffset);
 
 				touchStartPos=touch.position;
 			}

@@ -45,13 +45,13 @@ public class LanguageData {
             "Failed purchase"
         };
     public static bool isEnglish;
-    public static string[] GetTextData(string type)
+    public static string[] GetTextData(string languageCode)
     {
         // Only the part before '-' counts, so "zh-CN" selects Chinese. Any other code, including
         // "ZH", falls back to English. isEnglish is set as a side effect.
-        string[] s = type.Split('-');
-        type = s[0];
-        switch (type)
+        string[] parts = languageCode.Split('-');
+        languageCode = parts[0];
+        switch (languageCode)
         {
             case "zh":
                 isEnglish = false;

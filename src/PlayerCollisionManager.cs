@@ -151,10 +151,10 @@ public class PlayerCollisionManager : MonoBehaviour
                 playerController.SetState(1);
                 isCanRoadCollision = false;
                 JudgeIsInScoreLine(tempTrans);
-                RoadItem rii = tempTrans.GetComponent<RoadItem>();
-                if (rii != null && rii.isCanMoveLeftRight)
+                RoadItem roadItem = tempTrans.GetComponent<RoadItem>();
+                if (roadItem != null && roadItem.isCanMoveLeftRight)
                 {
-                    rii.StopAllCoroutines();
+                    roadItem.StopAllCoroutines();
                 }
 
 
@@ -254,10 +254,10 @@ public class PlayerCollisionManager : MonoBehaviour
             case "TunnelFlatOver":
                 // The tunnel camera is only switched when its follow point exists;
                 // tunnelTriggerBool then lets a revive switch back to the common camera.
-                Transform tem = StringManager.FindChildByName(tempTrans.parent, StringManager.TunnelCameFollowTrans);
-                if(tem!=null)
+                Transform followTrans = StringManager.FindChildByName(tempTrans.parent, StringManager.TunnelCameFollowTrans);
+                if(followTrans!=null)
                 {
-                    SetTunnelCameraFirst(tem);
+                    SetTunnelCameraFirst(followTrans);
                     tunnelTriggerBool = true;
                 }
 

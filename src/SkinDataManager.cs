@@ -66,21 +66,21 @@ public class SkinDataManager
                 XmlElement element = node as XmlElement;
                 if (element != null && element.Name.Equals(elementName))
                 {
-                    SkinData skinItem = new SkinData();
-                    skinItem.ID = int.Parse(element.GetAttribute("ID"));
+                    SkinData skinData = new SkinData();
+                    skinData.ID = int.Parse(element.GetAttribute("ID"));
                     // Missing string attributes become empty strings. Missing numeric ones throw
                     // FormatException, ending the load with earlier skins already cached.
-                    skinItem.PrefabName = element.GetAttribute("PrefabName");
-                    skinItem.UIPortraitName = element.GetAttribute("UIPortraitName");
-                    skinItem.UnlockDiamondNum = int.Parse(element.GetAttribute("UnlockDiamondNum"));
-                    skinItem.SkinName = element.GetAttribute("SkinName");
-                    skinItem.LockType = int.Parse(element.GetAttribute("LockType"));               
+                    skinData.PrefabName = element.GetAttribute("PrefabName");
+                    skinData.UIPortraitName = element.GetAttribute("UIPortraitName");
+                    skinData.UnlockDiamondNum = int.Parse(element.GetAttribute("UnlockDiamondNum"));
+                    skinData.SkinName = element.GetAttribute("SkinName");
+                    skinData.LockType = int.Parse(element.GetAttribute("LockType"));               
                     //如果没有这个皮肤就添加皮肤数据
-                    if (!dic.ContainsKey(skinItem.ID))
+                    if (!dic.ContainsKey(skinData.ID))
                     {
                         // The first element per ID wins; later duplicates and reloads leave it
                         // unchanged.
-                        dic.Add(skinItem.ID, skinItem);
+                        dic.Add(skinData.ID, skinData);
                     }
                 }
             }

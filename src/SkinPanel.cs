@@ -105,7 +105,7 @@ public class SkinPanel : MonoBehaviour
     {
     }
 
-    public void OnPress(GameObject btn, bool delta)
+    public void OnPress(GameObject btn, bool isPressed)
     {
         //如果在新手期间就打开皮肤界面，则点击屏幕后，新手结束
         GameController.Instance.GameState = (int)GameStateCode.Death;

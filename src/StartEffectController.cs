@@ -233,11 +233,11 @@ public class StartEffectController : MonoBehaviour
     /// </summary>
     public void ChangePlayer(string playerName)
     {
-        Transform transform = StringManager.FindChildByName(playerModelParent.transform, playerName);
-        if (transform == null)
+        Transform modelTrans = StringManager.FindChildByName(playerModelParent.transform, playerName);
+        if (modelTrans == null)
         {
             Debug.Log("找不到模型1:" + playerName);
-            transform =StringManager.FindChildByName(PlayerController.Instance.transform, playerName);
+            modelTrans =StringManager.FindChildByName(PlayerController.Instance.transform, playerName);
             Debug.Log("找不到模型2:" + playerName);
             return;
         }
@@ -246,11 +246,11 @@ public class StartEffectController : MonoBehaviour
         // out behind the door.
         if (currentPlayerModel == null)
         {
-            transform.parent= commaonTrans;
-            transform.localPosition = Vector3.zero;
-            transform.localScale = Vector3.one;
-            transform.localRotation = Quaternion.identity;
-            currentPlayerModel = transform;
+            modelTrans.parent= commaonTrans;
+            modelTrans.localPosition = Vector3.zero;
+            modelTrans.localScale = Vector3.one;
+            modelTrans.localRotation = Quaternion.identity;
+            currentPlayerModel = modelTrans;
             currentPlayerModel.gameObject.SetActive(true);
             PlayerAnimatorController animator = commaonTrans.GetComponent<PlayerAnimatorController>();
             animator.ChangeAvata(currentPlayerModel.GetComponent<Animator>().avatar);
@@ -258,7 +258,7 @@ public class StartEffectController : MonoBehaviour
         }
         else
         {
-            PlayFallHoleAni(transform);            
+            PlayFallHoleAni(modelTrans);            
         }
     }
 

@@ -45,13 +45,13 @@ public class TunnelSetting : MonoBehaviour
     //更改管道颜色
     public void ChangeShaderColor()
     {
-        MeshRenderer meter = tunneltrans.GetComponent<MeshRenderer>();
-        if (meter != null && colorTunnel.Count > 0)
+        MeshRenderer tunnelRenderer = tunneltrans.GetComponent<MeshRenderer>();
+        if (tunnelRenderer != null && colorTunnel.Count > 0)
         {
             // Random.Range with int bounds excludes the max, so any index in the list can come
             // back.
             int ran = GetRandomIntIndexValue(0, colorTunnel.Count);
-            meter.material.mainTexture = colorTunnel[ran];
+            tunnelRenderer.material.mainTexture = colorTunnel[ran];
 
 
         }
@@ -152,15 +152,15 @@ public class TunnelSetting : MonoBehaviour
         // Slots 0 to 2 and the last slot stay empty, so 50 gives 46 diamonds at i = 3..48.
         for (int i = 3; i <= diaNum - 2; i++)
         {
-            Vector3 vor3 = new Vector3(tunnelStartPoint.position.x, tunnelStartPoint.position.y, tunnelStartPoint.position.z + i * dis);
+            Vector3 axisPos = new Vector3(tunnelStartPoint.position.x, tunnelStartPoint.position.y, tunnelStartPoint.position.z + i * dis);
             // Each diamond starts on the tunnel floor, radius below the axis, and is then swung
             // around the axis by the wave angle.
-            Vector3 pos = new Vector3(vor3.x, vor3.y - rediusTunnel, vor3.z);
+            Vector3 pos = new Vector3(axisPos.x, axisPos.y - rediusTunnel, axisPos.z);
             GameObject go = Instantiate(diamonPrefab);
             if (go != null)
             {
                 go.transform.position = pos;
-                go.transform.RotateAround(vor3, Vector3.forward, angle * Mathf.Cos(eachNum * i));
+                go.transform.RotateAround(axisPos, Vector3.forward, angle * Mathf.Cos(eachNum * i));
                 // Parenting to the end point makes the diamonds move with it.
                 go.transform.parent = tunnelEndPoint;
             }
@@ -186,13 +186,13 @@ public class TunnelSetting : MonoBehaviour
                 continue;
             }
 
-            Vector3 vor3 = new Vector3(tunnelStartPoint.position.x, tunnelStartPoint.position.y, tunnelStartPoint.position.z + i * dis);
-            Vector3 pos = new Vector3(vor3.x, vor3.y - rediusTunnel, vor3.z);
+            Vector3 axisPos = new Vector3(tunnelStartPoint.position.x, tunnelStartPoint.position.y, tunnelStartPoint.position.z + i * dis);
+            Vector3 pos = new Vector3(axisPos.x, axisPos.y - rediusTunnel, axisPos.z);
             GameObject go = Instantiate(diamonPrefab);
             if (go != null)
             {
                 go.transform.position = pos;
-                go.transform.RotateAround(vor3, Vector3.forward, angle * Mathf.Cos(eachNum * i));
+                go.transform.RotateAround(axisPos, Vector3.forward, angle * Mathf.Cos(eachNum * i));
                 go.transform.parent = tunnelEndPoint;
             }
 
@@ -210,13 +210,13 @@ public class TunnelSetting : MonoBehaviour
 
         for (int i = 3; i <= diaNum - 2; i++)
         {
-            Vector3 vor3 = new Vector3(tunnelStartPoint.position.x, tunnelStartPoint.position.y, tunnelStartPoint.position.z + i * dis);
-            Vector3 pos = new Vector3(vor3.x, vor3.y - rediusTunnel, vor3.z);
+            Vector3 axisPos = new Vector3(tunnelStartPoint.position.x, tunnelStartPoint.position.y, tunnelStartPoint.position.z + i * dis);
+            Vector3 pos = new Vector3(axisPos.x, axisPos.y - rediusTunnel, axisPos.z);
             GameObject go = Instantiate(diamonPrefab);
             if (go != null)
             {
                 go.transform.position = pos;
-                go.transform.RotateAround(vor3, Vector3.forward, angle * Mathf.Cos(eachNum * i));
+                go.transform.RotateAround(axisPos, Vector3.forward, angle * Mathf.Cos(eachNum * i));
                 go.transform.parent = tunnelEndPoint;
             }
 
@@ -258,13 +258,13 @@ public class TunnelSetting : MonoBehaviour
             }
 
             Debug.Log("angleTem:"+angleTem);
-            Vector3 vor3 = new Vector3(tunnelStartPoint.position.x, tunnelStartPoint.position.y, tunnelStartPoint.position.z + i * dis);
-            Vector3 pos = new Vector3(vor3.x, vor3.y - rediusTunnel, vor3.z);
+            Vector3 axisPos = new Vector3(tunnelStartPoint.position.x, tunnelStartPoint.position.y, tunnelStartPoint.position.z + i * dis);
+            Vector3 pos = new Vector3(axisPos.x, axisPos.y - rediusTunnel, axisPos.z);
             GameObject go = Instantiate(diamonPrefab);
             if (go != null)
             {
                 go.transform.position = pos;
-                go.transform.RotateAround(vor3, Vector3.forward, angleTem);
+                go.transform.RotateAround(axisPos, Vector3.forward, angleTem);
                 go.transform.parent = tunnelEndPoint;
             }
 
@@ -305,13 +305,13 @@ public class TunnelSetting : MonoBehaviour
                     isLarge = true;
                 }
             }
-            Vector3 vor3 = new Vector3(tunnelStartPoint.position.x, tunnelStartPoint.position.y, tunnelStartPoint.position.z + i * dis);
-            Vector3 pos = new Vector3(vor3.x, vor3.y - rediusTunnel, vor3.z);
+            Vector3 axisPos = new Vector3(tunnelStartPoint.position.x, tunnelStartPoint.position.y, tunnelStartPoint.position.z + i * dis);
+            Vector3 pos = new Vector3(axisPos.x, axisPos.y - rediusTunnel, axisPos.z);
             GameObject go = Instantiate(diamonPrefab);
             if (go != null)
             {
                 go.transform.position = pos;
-                go.transform.RotateAround(vor3, Vector3.forward, angle * Mathf.Cos(eachNum * i));
+                go.transform.RotateAround(axisPos, Vector3.forward, angle * Mathf.Cos(eachNum * i));
                 go.transform.parent = tunnelEndPoint;
             }
 

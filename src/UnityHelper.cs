@@ -14,10 +14,10 @@ public static class UnityHelper
             return tempList;
         }
 
-        string[] skillBuffArray = listStr.Split('/');
-        for (int i = 0; i < skillBuffArray.Length; i++)
+        string[] numStrArray = listStr.Split('/');
+        for (int i = 0; i < numStrArray.Length; i++)
         {
-            tempList.Add(int.Parse(skillBuffArray[i]));
+            tempList.Add(int.Parse(numStrArray[i]));
         }
         return tempList;
     }
